@@ -295,7 +295,7 @@ namespace WaitingGame
                 if (EXPONENTIAL)
                 {
                     // Increase waiting time exponentially.
-                    timerVariable.Interval = (int)((double)timerVariable.Interval * 1.1);
+                    timerVariable.Interval = (int)(timerVariable.Interval * 1.1);
                 }
                 // Offer music once 25% is reached.
                 if (progressBarProgress.Value == 25)
